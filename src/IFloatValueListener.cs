@@ -1,0 +1,4 @@
+public interface IFloatValueListener
+{
+	void Update(float value);
+}
