@@ -325,13 +325,15 @@ public class Scene
 		var crash = Obj("CrashCollider", m, new Vector3(0, 0, 0.6f));
 		crash.tag = "Player";
 		mc.crashColliders = new Collider[] { Box(crash, new Vector3(1.6f, 1, 1.6f), true) };
+		mc.camMinDistance = 8;
+		mc.camStepDistance = 4;
 		mc.castRadius = 0.6f;
 		mc.castDistance = 1f;
 		mc.growLevels = new[]
 		{
-			new MonsterCon.CharGrowLevel { eatForGrowUp = 5, visScale = 1, moveSpeed = 4, camSteps = 1, canEatMinSize = 0.1f, canEatMaxSize = 1, canBreakCars = false },
-			new MonsterCon.CharGrowLevel { eatForGrowUp = 20, visScale = 1.6f, animSpdMul = 0.9f, moveSpeed = 5, camSteps = 2, canEatMinSize = 0.5f, canEatMaxSize = 4 },
-			new MonsterCon.CharGrowLevel { eatForGrowUp = 100, visScale = 2.4f, animSpdMul = 0.8f, moveSpeed = 6, camSteps = 3, canEatMinSize = 2, canEatMaxSize = 10 },
+			new MonsterCon.CharGrowLevel { eatForGrowUp = 10, visScale = 1, moveSpeed = 4, camSteps = 1, canEatMinSize = 0.1f, canEatMaxSize = 1, canBreakCars = false },
+			new MonsterCon.CharGrowLevel { eatForGrowUp = 40, visScale = 1.6f, animSpdMul = 0.9f, moveSpeed = 5, camSteps = 2, canEatMinSize = 0.5f, canEatMaxSize = 4 },
+			new MonsterCon.CharGrowLevel { eatForGrowUp = 200, visScale = 2.4f, animSpdMul = 0.8f, moveSpeed = 6, camSteps = 3, canEatMinSize = 2, canEatMaxSize = 10 },
 		};
 
 		var attack = new AnimationClip { name = "Attack", length = 0.5f };
@@ -400,7 +402,7 @@ public class Scene
 			sb.AppendLine("  loading: " + Mathf.Round(load.fillImg.fillAmount * 100) + "%");
 		if (line != null)
 		{
-			sb.AppendLine("  " + (line.imgBg.color == Color.black ? "  " : "> ") + line.num + ". " + line.playerName + " " + line.playerScore);
+			sb.AppendLine("  " + (line.imgBg.color == line.GetComponentInParent<RecTable>().ourPlayerBg ? "> " : "  ") + line.num + ". " + line.playerName + " " + line.playerScore);
 			return;
 		}
 		if (nick != null)

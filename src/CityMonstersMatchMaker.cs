@@ -11,6 +11,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 {
 	public static CityMonstersMatchMaker inst = null;
 	public const float matchTime = 120;
+	public const float timeForWaitPlayers = 5;
 	
 	public const float timeBeforePlayerDisconnect = 5;
 	public Text txtLvl;
@@ -252,6 +253,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 		mineMonsterCon.photonView.RPC("SetInfo", PhotonTargets.AllBuffered, 
 			selectedCharSkin, PhotonNetwork.player.NickName, 0
 		);
+		StartWaitForPlayers();
 	}
 
 	public override void OnPhotonPlayerConnected(PhotonPlayer newPlayer)
@@ -261,6 +263,8 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 
 	public void StartWaitForPlayers()
 	{
+		checkPlayersBeforeStartGame = true;
+		roomWasOpened = Time.time;
 	}
 
 	
@@ -360,6 +364,11 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 		{
 			checkGameStLast = Time.time;
 			ControllGameStatus();
+		}
+		if (checkPlayersBeforeStartGame && PhotonNetwork.isMasterClient && playersCount >= Config.minPlayersInRoom
+			&& (playersCount >= Config.maxPlayersInRoom || Time.time > roomWasOpened + timeForWaitPlayers))
+		{
+			CloseRoomAndStartGame();
 		}
 	}
 

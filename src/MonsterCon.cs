@@ -465,7 +465,7 @@ public class MonsterCon : Photon.MonoBehaviour
 			}
 		}
 
-		if (isControllable )
+		if (isControllable && !isControlledByAI)
 		{
 			if (CityMonstersMatchMaker.inst)
 			{

@@ -49,6 +49,7 @@ public class VehSpawner : MonoBehaviour {
         // Spawning waits until a road exists.
         if(RoadInfo.inst != null) {
             if(checkCountLast + checkCountDelay < Time.time) {
+                checkCountLast = Time.time;
                 CheckCount();
             }
         }

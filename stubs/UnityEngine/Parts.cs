@@ -94,7 +94,8 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-	// Walks straight to its destination on the ground plane: the city has no navigation mesh here.
+	// Walks straight to its destination on the ground plane and stops at the edge of a static collider,
+	// as at the edge of a navigation mesh baked around the static city.
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -111,9 +112,10 @@ namespace UnityEngine.AI
 			Vector3 way = destination_ - transform.position;
 			way.y = 0f;
 			float step = Math.Min(speed * Time.deltaTime, way.magnitude);
-			if (isStopped || !hasDestination || step < 1e-4f)
+			Vector3 next = transform.position + way.normalized * step;
+			if (isStopped || !hasDestination || step < 1e-4f || Physics.Blocks(transform.position, next))
 				return;
-			transform.position += way.normalized * step;
+			transform.position = next;
 			transform.rotation = Quaternion.LookRotation(way);
 			velocity = way.normalized * (step / Time.deltaTime);
 		}

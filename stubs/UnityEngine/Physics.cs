@@ -133,6 +133,24 @@ namespace UnityEngine
 
 		internal static void Reset() { touching.Clear(); }
 
+		// whether a step from one point to the other enters a static solid box
+		internal static bool Blocks(Vector3 from, Vector3 to)
+		{
+			foreach (var col in LiveColliders())
+				if (col.gameObject.isStatic && !col.isTrigger && Inside(col, to) && !Inside(col, from))
+					return true;
+			return false;
+		}
+
+		static bool Inside(Collider col, Vector3 point)
+		{
+			Vector3 center, half;
+			Quaternion rot;
+			col.WorldBox(out center, out rot, out half);
+			Vector3 p = Quaternion.Inverse(rot) * (point - center);
+			return Math.Abs(p.x) <= half.x && Math.Abs(p.y) <= half.y + 1e-4f && Math.Abs(p.z) <= half.z;
+		}
+
 		internal static void Step(float dt)
 		{
 			foreach (var comp in Engine.components.ToArray())
