@@ -170,9 +170,9 @@ public class CoreTests
 
 		rot.rotTime = 0.5f;
 		rot.RotateToByTime(new Vector2(1, 0));
-		Engine.Run(0.26f);
+		Engine.Run(0.24f);
 		Assert.InRange(Quaternion.Angle(rt.rotation, Quaternion.AngleAxis(-45, Vector3.forward)), 80, 100);
-		Engine.Run(0.26f);
+		Engine.Run(0.3f);
 		Assert.True(Quaternion.Angle(rt.rotation, Quaternion.AngleAxis(-45, Vector3.forward)) < 0.1f);
 	}
 

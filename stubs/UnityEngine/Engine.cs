@@ -12,12 +12,12 @@ namespace UnityEngine
 	public static class Engine
 	{
 		// one frame is one fixed step
-		public const float frameTime = 0.02f;
+		public const float frameTime = 0.04f;
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Component> components = new List<Component>();
 		internal static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
-		static Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int frame;
 
 		// Runs after Reset, so that the stand-ins of the script plug-ins drop their state too.
@@ -99,7 +99,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			var key = new KeyValuePair<Type, string>(type, name);
+			var key = (type, name);
 			MethodInfo found;
 			if (!methods.TryGetValue(key, out found))
 			{

@@ -53,7 +53,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
-		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -169,8 +169,10 @@ namespace UnityEngine
 			var cols = LiveColliders();
 			var mins = new List<Vector3>();
 			var maxs = new List<Vector3>();
+			var bodies = new List<Rigidbody>();
 			foreach (var col in cols)
 			{
+				bodies.Add(col.attachedRigidbody);
 				Vector3 c, h;
 				Quaternion r;
 				col.WorldBox(out c, out r, out h);
@@ -180,20 +182,20 @@ namespace UnityEngine
 				maxs.Add(c + ext);
 			}
 
-			var now = new HashSet<KeyValuePair<Collider, Collider>>();
-			var entered = new List<KeyValuePair<Collider, Collider>>();
+			var now = new HashSet<(Collider, Collider)>();
+			var entered = new List<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider a = cols[i], b = cols[j];
 					if (!a.isTrigger && !b.isTrigger)
 						continue;
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					if (ra == null && rb == null || ra == rb)
 						continue;
 					if (mins[i].x > maxs[j].x || mins[j].x > maxs[i].x || mins[i].y > maxs[j].y || mins[j].y > maxs[i].y || mins[i].z > maxs[j].z || mins[j].z > maxs[i].z)
 						continue;
-					var pair = new KeyValuePair<Collider, Collider>(a, b);
+					var pair = (a, b);
 					now.Add(pair);
 					if (!touching.Contains(pair))
 						entered.Add(pair);
@@ -201,8 +203,8 @@ namespace UnityEngine
 			touching = now;
 			foreach (var pair in entered)
 			{
-				Enter(pair.Key, pair.Value);
-				Enter(pair.Value, pair.Key);
+				Enter(pair.Item1, pair.Item2);
+				Enter(pair.Item2, pair.Item1);
 			}
 		}
 
