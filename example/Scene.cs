@@ -324,7 +324,9 @@ public class Scene
 		mc.nickPosition = Obj("NickPosition", m, new Vector3(0, 3, 0)).transform;
 		var crash = Obj("CrashCollider", m, new Vector3(0, 0, 0.6f));
 		crash.tag = "Player";
-		mc.crashColliders = new Collider[] { Box(crash, new Vector3(1.6f, 1, 1.6f), true) };
+		mc.crashColliders = new Collider[] { Box(crash, new Vector3(1.6f, 1, 1.6f)) };
+		Box(Obj("AbsorbTrigger", m), new Vector3(1.4f, 2, 1.4f), true);
+		mc.rotSpeed = 720;
 		mc.camMinDistance = 8;
 		mc.camStepDistance = 4;
 		mc.castRadius = 0.6f;
@@ -343,7 +345,6 @@ public class Scene
 		mc.anim.BindClip("Attack", attack);
 		m.AddComponent<Rigidbody>().useGravity = false;
 		var capsule = m.AddComponent<CapsuleCollider>();
-		capsule.isTrigger = true;
 		capsule.center = new Vector3(0, 1, 0);
 		capsule.radius = 0.6f;
 		m.AddComponent<NavMeshAgent>().enabled = false;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using AppodealAds.Unity.Android;
 using UnityEngine;
 using Xunit;
@@ -48,5 +49,46 @@ public static class Log
 			System.Console.SetOut(was);
 		}
 		return sw.ToString();
+	}
+}
+
+// A test through the example's scene, built in a reset world.
+public class SceneTest
+{
+	protected Scene scene;
+
+	public SceneTest()
+	{
+		World.Fresh();
+		scene = Scene.Build();
+	}
+
+	protected MonsterCon ours { get { return scene.matchMaker.mineMonsterCon; } }
+	protected string screen { get { return scene.Screen(); } }
+
+	protected void Tap(string button)
+	{
+		Assert.True(scene.Tap(button), button + " is not on the screen");
+	}
+
+	// Play with a friend, then the wait: the match is on.
+	protected void StartMatch()
+	{
+		Tap("PlayWithFriend");
+		Engine.Run(CityMonstersMatchMaker.timeForWaitPlayers + 1);
+		Assert.True(scene.matchMaker.isGameRunning);
+	}
+}
+
+public static class Monsters
+{
+	public static MonsterCon[] bots { get { return MonsterCon.all.Where(m => m != null && m.isControlledByAI).ToArray(); } }
+
+	public static bool AtSpawnPoint(Scene scene, MonsterCon m)
+	{
+		foreach (Transform p in Enumerable.Range(0, scene.envManager.spawnPointRoot.childCount).Select(scene.envManager.spawnPointRoot.GetChild))
+			if (Vector3.Distance(p.position, m.transform.position) < 0.01f)
+				return true;
+		return false;
 	}
 }

@@ -208,10 +208,10 @@ namespace UnityEngine
 			}
 		}
 
-		// to the collider's object and to the object of the body it belongs to
+		// to the collider's object and to the object of the body it belongs to, while one side is still a trigger
 		static void Enter(Collider self, Collider other)
 		{
-			if (!Live(self) || !Live(other))
+			if (!Live(self) || !Live(other) || !self.isTrigger && !other.isTrigger)
 				return;
 			self.gameObject.SendMessage("OnTriggerEnter", other);
 			Rigidbody body = self.attachedRigidbody;
