@@ -199,7 +199,7 @@ public class Scene
 		shop.matchMaker = matchMaker;
 		shop.skinsRoot = Obj("Skins", selChar, true).transform;
 		string[] dispNames = { "Big Ork", "Lizard", "Robot" };
-		float[] prices = { 0, 30, 100 };
+		float[] prices = { 0, 10, 100 };
 		for (int i = 0; i < skinNames.Length; i++)
 		{
 			var skin = Obj(skinNames[i], shop.skinsRoot.gameObject).AddComponent<SkinInfo>();

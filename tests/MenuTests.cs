@@ -23,18 +23,18 @@ public class MenuTests : SceneTest
 		Tap("Right");
 		Tap("Right");
 		Assert.Contains("SkinName: Lizard", screen);
-		Assert.Contains("SkinPrice: 30", screen);
+		Assert.Contains("SkinPrice: 10", screen);
 
-		Monetization.money.value = 20;
+		Monetization.money.value = 8;
 		Tap("Buy");
 		Assert.Contains("vSelCharDialogUi/YouHaveNoMoneyUi", screen);
-		Assert.Contains("NoMoneyPrice: 30", screen);
-		Assert.Equal(20, Monetization.money.value);
+		Assert.Contains("NoMoneyPrice: 10", screen);
+		Assert.Equal(8, Monetization.money.value);
 		Tap("Ok");
 
-		Monetization.money.value = 45;
+		Monetization.money.value = 10;
 		Tap("Buy");
-		Assert.Equal(15, Monetization.money.value);
+		Assert.Equal(0, Monetization.money.value);
 		Assert.DoesNotContain("YouHaveNoMoneyUi", screen);
 		Assert.DoesNotContain("[Buy]", screen);
 		Tap("Select");
