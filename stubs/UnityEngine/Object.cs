@@ -295,7 +295,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObject_.GetComponentsInChildren(includeInactive, result); }
 		public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject_.SendMessage(methodName, value); }
 	}
 
 	public class Transform : Component
@@ -306,7 +305,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return parent_; } set { SetParent(value); } }
+		public Transform parent { get { return parent_; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
