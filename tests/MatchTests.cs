@@ -102,6 +102,7 @@ public class MatchTests : SceneTest
 		Assert.Contains("vGameUi/InGameUi", screen);
 		Engine.Run(2.1f);
 		Assert.Contains("Title: You win!", screen);
+		Assert.Matches("> 1. PlayerName 1\\d\\d\\d", screen);
 		Assert.Equal(1, ours.winPlace);
 		Engine.Run(CityMonstersMatchMaker.timeBeforePlayerDisconnect + 0.1f);
 		Assert.False(PhotonNetwork.connected);
