@@ -42,7 +42,6 @@ public class PhotonPlayer
 {
 	public int ID = -1;
 	public string NickName = "";
-	public override string ToString() { return "#" + ID + " '" + NickName + "'"; }
 }
 
 public enum PhotonTargets { All, Others, AllBuffered }
@@ -61,7 +60,6 @@ public class TypedLobby { }
 public class Room
 {
 	internal List<PhotonPlayer> players = new List<PhotonPlayer>();
-	public string Name;
 	public bool IsOpen = true;
 	public bool IsVisible = true;
 	public byte MaxPlayers;

@@ -79,7 +79,7 @@ public static class PhotonNetwork
 
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
-		var r = new Room { Name = roomName, IsVisible = roomOptions.IsVisible, MaxPlayers = roomOptions.MaxPlayers };
+		var r = new Room { IsVisible = roomOptions.IsVisible, MaxPlayers = roomOptions.MaxPlayers };
 		rooms.Add(r);
 		connectionStateDetailed = ClientState.Joining;
 		Later(() => Join(r));
