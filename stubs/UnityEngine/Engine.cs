@@ -269,7 +269,7 @@ namespace UnityEngine
 	// Kept in one file, so the values survive a restart.
 	public static class PlayerPrefs
 	{
-		static string path_ = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "PlayerPrefs.json");
+		static string path_ = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "PlayerPrefs.json");
 		static Dictionary<string, string> values;
 
 		// Where the values are kept; setting it reads them from there.
