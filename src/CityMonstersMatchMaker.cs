@@ -319,6 +319,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 
 		isGameRunning = true;
 		isStartingNow = false;
+		checkPlayersBeforeStartGame = false;
 		gameStartedAt = startByServTime;
 
 		ViewController.GetById("vGameUi").ShowViewItem("InGameUi");
