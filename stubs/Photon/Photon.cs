@@ -23,7 +23,6 @@ namespace Photon
 
 public class PhotonView : Photon.MonoBehaviour
 {
-	public int viewID;
 	public PhotonPlayer owner;
 
 	// All and AllBuffered run the [PunRPC] methods of this object at once; Others reaches nobody, no other client exists here.

@@ -12,7 +12,6 @@ public static class PhotonNetwork
 	static List<GameObject> instantiated = new List<GameObject>();
 	static Queue<Action> pending = new Queue<Action>();
 	static GameObject handler;
-	static int lastViewID;
 
 	public static PhotonPlayer player { get; private set; }
 	public static Room room { get; private set; }
@@ -35,7 +34,6 @@ public static class PhotonNetwork
 		rooms.Clear();
 		instantiated.Clear();
 		pending.Clear();
-		lastViewID = 0;
 		player = new PhotonPlayer();
 		room = null;
 		connected = false;
@@ -131,7 +129,6 @@ public static class PhotonNetwork
 	{
 		GameObject g = UnityEngine.Object.Instantiate(prefabs[prefabName], position, rotation);
 		PhotonView view = g.GetComponent<PhotonView>();
-		view.viewID = ++lastViewID;
 		view.owner = owner;
 		instantiated.Add(g);
 		return g;

@@ -393,7 +393,6 @@ namespace UnityEngine
 		{
 			return Engine.StartCoroutine(this, (IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null), methodName);
 		}
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		// Stops only the coroutines started by that name.
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 		public static void print(object message) { Debug.Log(message); }
