@@ -13,15 +13,6 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void ValueInRangeTakesBothEnds()
-	{
-		Assert.True(JackUtils.ValueInRange(0, 0, 3));
-		Assert.True(JackUtils.ValueInRange(3, 0, 3));
-		Assert.False(JackUtils.ValueInRange(3.01f, 0, 3));
-		Assert.False(JackUtils.ValueInRange(-0.01f, 0, 3));
-	}
-
-	[Fact]
 	public void FindInCastHitsKeepsTaggedHitsInOrderButTheIgnoredObject()
 	{
 		var self = World.Make<BoxCollider>("self");

@@ -149,7 +149,7 @@ public class WorldTests : SceneTest
 			ours.transform.position = car.transform.position;
 			Engine.Frame();
 		}
-		Assert.Single(Enumerable.Range(0, car.transform.childCount).Where(i => car.transform.GetChild(i).name == "Explosion(Clone)"));
+		Assert.Single(Enumerable.Range(0, car.transform.childCount), i => car.transform.GetChild(i).name == "Explosion(Clone)");
 		Engine.Run(4.4f);
 		Assert.Contains(car, VehCon.all);
 		Engine.Run(0.3f);
