@@ -57,7 +57,7 @@ public class BotAI : JackMonoBehaviour
         selTrgSt.OnEnter = () =>
         {
             castRay.origin = thisTransform.position;
-            castRay.direction = Vector3.zero;
+            castRay.direction = thisTransform.forward;
             var castDistance = 50f;
             RaycastHit[] castHits = Physics.SphereCastAll(castRay, castDistance);
             // Sorting must come before the search, because the loop keeps the first hit that

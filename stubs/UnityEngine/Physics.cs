@@ -92,9 +92,12 @@ namespace UnityEngine
 		}
 
 		// A ray misses a box it starts inside; a sphere reports the boxes it overlaps at the start, at distance 0.
+		// A cast with no direction hits nothing.
 		static RaycastHit[] Cast(Vector3 origin, Vector3 dir, float radius, float maxDistance, bool sphere)
 		{
 			var hits = new List<RaycastHit>();
+			if (dir == Vector3.zero)
+				return hits.ToArray();
 			foreach (var col in LiveColliders())
 			{
 				Vector3 center, half;
@@ -109,7 +112,7 @@ namespace UnityEngine
 					hits.Add(new RaycastHit { collider = col, point = center + rot * near, distance = 0f });
 					continue;
 				}
-				if (inside || dir == Vector3.zero)
+				if (inside)
 					continue;
 				float tMin = 0f, tMax = maxDistance;
 				for (int i = 0; i < 3 && tMin <= tMax; i++)
@@ -126,7 +129,12 @@ namespace UnityEngine
 					tMax = Math.Min(tMax, Math.Max(t1, t2));
 				}
 				if (tMin <= tMax)
-					hits.Add(new RaycastHit { collider = col, point = origin + dir * tMin, distance = tMin });
+				{
+					// where the sphere, moved on by tMin, touches the box
+					Vector3 at = o + d * tMin;
+					near = new Vector3(Math.Clamp(at.x, -half.x, half.x), Math.Clamp(at.y, -half.y, half.y), Math.Clamp(at.z, -half.z, half.z));
+					hits.Add(new RaycastHit { collider = col, point = center + rot * near, distance = tMin });
+				}
 			}
 			return hits.ToArray();
 		}
