@@ -199,6 +199,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 			}
 			PhotonNetwork.Disconnect();
 			isStartingNow = false;
+			isGameRunning = false;
 			envManager.RestoreEnvs();
 		}
 	}
@@ -398,7 +399,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 			int timeRemainInt = (int)Mathf.FloorToInt(timeRemain);
 			int remainMinutes = timeRemainInt / 60;
 			int remainSecs = timeRemainInt - remainMinutes * 60;
-			txtTimer.text =  "time remain: " + remainMinutes + ":" + remainSecs;
+			txtTimer.text =  "time remain: " + remainMinutes + ":" + remainSecs.ToString("00");
 			
 			if (isTimeOver || isSingleAlone)
 			{

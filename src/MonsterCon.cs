@@ -525,7 +525,7 @@ public class MonsterCon : Photon.MonoBehaviour
 		GetComponent<CapsuleCollider>().enabled = true;
 		// включаем у себя управление
 		if (photonView.owner != null && photonView.owner.ID == PhotonNetwork.player.ID 
-			|| PhotonNetwork.isMasterClient)
+			|| PhotonNetwork.isMasterClient && isControlledByAI)
 		{
 			isControllable = true;
 			anim.SetBool("Death", false);

@@ -69,6 +69,12 @@ public class MatchTests : SceneTest
 		Assert.False(ours.anim.GetBool("Death"));
 		Assert.True(Monsters.AtSpawnPoint(scene, ours));
 		Assert.DoesNotContain("RessTimer", screen);
+
+		// another player's monster comes back under that player's control, not the master's
+		var theirs = Object.Instantiate(ours.gameObject).GetComponent<MonsterCon>();
+		theirs.photonView.owner = new PhotonPlayer { ID = PhotonNetwork.player.ID + 1 };
+		theirs.photonView.RPC("OnRessurection", PhotonTargets.All);
+		Assert.False(theirs.isControllable);
 	}
 
 	[Fact]
@@ -112,6 +118,11 @@ public class MatchTests : SceneTest
 		StartMatch();
 		Engine.Frame();
 		Assert.Equal(Config.maxPlayersInRoom, Object.FindObjectsOfType<MonsterCon>().Length);
+		Assert.DoesNotContain("Exception", Log.Of(() =>
+		{
+			scene.matchMaker.Disconnect();
+			Engine.Run(0.1f);
+		}));
 	}
 
 	[Fact]
