@@ -188,10 +188,13 @@ public class Env : JackMonoBehaviour
 
 				copyEnv.otherCollidersEnabled = true;
 
-				copyEnv.rb.velocity = Vector3.up * 5;
-				copyEnv.rb.angularVelocity = new Vector3(Random.Range(-360, 360),
-				                                         Random.Range(-360, 360),
-				                                         Random.Range(-360, 360));
+				if (copyEnv.rb)
+				{
+					copyEnv.rb.velocity = Vector3.up * 5;
+					copyEnv.rb.angularVelocity = new Vector3(Random.Range(-360, 360),
+					                                         Random.Range(-360, 360),
+					                                         Random.Range(-360, 360));
+				}
 				Destroy(copy, 5);
 			}
 			else
@@ -287,6 +290,15 @@ public class Env : JackMonoBehaviour
 			yield return null;
 		}
 		Destroy(thisGameObject);
+	}
+
+	// Deactivation stops the check; a restored piece runs it again.
+	void OnEnable()
+	{
+		if (isWorkCheckTransparent)
+		{
+			StartCoroutine("CheckTransparent");
+		}
 	}
 
 	void StartCheckTransparent()

@@ -51,6 +51,15 @@ public class WorldTests : SceneTest
 		Engine.Run(0.3f);
 		Assert.False(house.isTransparent);
 		Assert.Same(mat, house.ren.sharedMaterial);
+
+		// eaten while see-through, then restored: it comes back as it was
+		ours.transform.position = house.transform.position + new Vector3(0, 0, 4);
+		Engine.Run(0.2f);
+		scene.envManager.DestEnv(house.idNum);
+		scene.envManager.RestoreEnvs();
+		ours.transform.position = house.transform.position + new Vector3(0, 0, -30);
+		Engine.Run(0.3f);
+		Assert.Same(mat, house.ren.sharedMaterial);
 	}
 
 	[Fact]
