@@ -110,7 +110,7 @@ public class BotName
 		n.Add ("Bernard");
 		n.Add ("Bill");
 		n.Add ("Billy");
-		n.Add ("Bob	Боб");
+		n.Add ("Bob");
 		n.Add ("Bobby");
 		n.Add ("Brad");
 		n.Add ("Brandon");
@@ -397,7 +397,7 @@ public class BotName
 		n.Add ("Crossman");
 		n.Add ("Oswald");
 		n.Add ("Daniels");
-		n.Add ("Оутис");
+		n.Add ("Outis");
 		n.Add ("Davidson");
 		n.Add ("Owen");
 		n.Add ("Day");
@@ -697,7 +697,8 @@ public class BotName
 		n.Add ("Mayno");
 		n.Add ("Mazuzahn");
 		n.Add ("Mbon");
-		n.Add ("ME	MEGA FREEDY");
+		n.Add ("ME");
+		n.Add ("MEGA FREEDY");
 		n.Add ("MegaStar");
 		n.Add ("MeGa_NunC");
 		n.Add ("Mejora");
@@ -718,7 +719,8 @@ public class BotName
 		n.Add ("MilsoN");
 		n.Add ("Minha");
 		n.Add ("mIni-Like");
-		n.Add ("Minnai	misery");
+		n.Add ("Minnai");
+		n.Add ("misery");
 		n.Add ("MisTereO");
 		n.Add ("MisterMax");
 		n.Add ("MisterQweene");
