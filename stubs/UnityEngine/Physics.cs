@@ -80,6 +80,9 @@ namespace UnityEngine
 
 		static float Axis(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 
+		// the point of a box of that half size, centred at zero, nearest to p
+		static Vector3 Nearest(Vector3 p, Vector3 half) { return new Vector3(Math.Clamp(p.x, -half.x, half.x), Math.Clamp(p.y, -half.y, half.y), Math.Clamp(p.z, -half.z, half.z)); }
+
 		static bool Live(Collider c) { return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy; }
 
 		static List<Collider> LiveColliders()
@@ -105,7 +108,7 @@ namespace UnityEngine
 				col.WorldBox(out center, out rot, out half);
 				Quaternion inv = Quaternion.Inverse(rot);
 				Vector3 o = inv * (origin - center), d = inv * dir;
-				Vector3 near = new Vector3(Math.Clamp(o.x, -half.x, half.x), Math.Clamp(o.y, -half.y, half.y), Math.Clamp(o.z, -half.z, half.z));
+				Vector3 near = Nearest(o, half);
 				bool inside = (o - near).sqrMagnitude <= radius * radius;
 				if (inside && sphere)
 				{
@@ -128,13 +131,9 @@ namespace UnityEngine
 					tMin = Math.Max(tMin, Math.Min(t1, t2));
 					tMax = Math.Min(tMax, Math.Max(t1, t2));
 				}
+				// where the sphere, moved on by tMin, touches the box
 				if (tMin <= tMax)
-				{
-					// where the sphere, moved on by tMin, touches the box
-					Vector3 at = o + d * tMin;
-					near = new Vector3(Math.Clamp(at.x, -half.x, half.x), Math.Clamp(at.y, -half.y, half.y), Math.Clamp(at.z, -half.z, half.z));
-					hits.Add(new RaycastHit { collider = col, point = center + rot * near, distance = tMin });
-				}
+					hits.Add(new RaycastHit { collider = col, point = center + rot * Nearest(o + d * tMin, half), distance = tMin });
 			}
 			return hits.ToArray();
 		}
