@@ -77,7 +77,7 @@ public class CamScript : JackMonoBehaviour
 				foreach (RaycastHit o in arrList)
 				{
 					Env env = o.collider.GetComponent<Env>();
-					if ((bool)env)
+					if (env)
 					{
 						env.isTransparent = true;
 					}

@@ -396,7 +396,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 			float timeRemain = gameEndTime - servTime;
 
 			// For example, 75.6 s left floors to 75 and shows as "1:15".
-			int timeRemainInt = (int)Mathf.FloorToInt(timeRemain);
+			int timeRemainInt = Mathf.FloorToInt(timeRemain);
 			int remainMinutes = timeRemainInt / 60;
 			int remainSecs = timeRemainInt - remainMinutes * 60;
 			txtTimer.text =  "time remain: " + remainMinutes + ":" + remainSecs.ToString("00");

@@ -210,7 +210,7 @@ public class Env : JackMonoBehaviour
 				{
 					// The particle is parented to the copy but starts at this piece's position.
 					// Fall then keeps it at ground height.
-					GameObject instPart = Instantiate(destroyParticle, copyEnv.thisTransform) as GameObject;
+					GameObject instPart = Instantiate(destroyParticle, copyEnv.thisTransform);
 					copyEnv.destPartInst = instPart.transform;
 					copyEnv.destPartInst.position = thisTransform.position;
 				}
@@ -227,7 +227,7 @@ public class Env : JackMonoBehaviour
 	{
 		// The original mesh and material are put back, so a copy taken while see-through does not
 		// keep transparentMat. It is made non-static so it can move, and untagged.
-		GameObject copy = Instantiate(thisGameObject, thisTransform.position, thisTransform.rotation) as GameObject;
+		GameObject copy = Instantiate(thisGameObject, thisTransform.position, thisTransform.rotation);
 		Env copyEnv = copy.GetComponent<Env>();
 		copyEnv.meshFilter.sharedMesh = copyEnv.origMesh;
 		if (origMat)

@@ -19,7 +19,7 @@ public class NickLayer : JackMonoBehaviour
 				nicks_ = new List<NickScript>();
 				for (int i = 0; i < Config.maxPlayersInRoom; i++)
 				{
-					var obj = (GameObject)Instantiate(sampleNickName, thisTransform);
+					var obj = Instantiate(sampleNickName, thisTransform);
 					nicks_.Add(obj.GetComponent<NickScript>());
 				}
 			}

@@ -71,7 +71,7 @@ public class UiSelectChar : MonoBehaviour {
         // only for unowned skins.
         JackUtils.ControllActive(btnSelect, skinInfo.isBought && currSkinIndex != currAppliedIndex);
         JackUtils.ControllActive(btnBuy, !skinInfo.isBought);
-        JackUtils.ControllActive(skinPriceGm.gameObject, !skinInfo.isBought);
+        JackUtils.ControllActive(skinPriceGm, !skinInfo.isBought);
 
         for(int i = 0; i < skinsRoot.childCount; i++) {
             skinsRoot.GetChild(i).gameObject.SetActive(currSkinIndex == i);

@@ -82,7 +82,7 @@ public class VehCon : JackMonoBehaviour {
             }
 
             // Moves 20 units per second, independent of frame rate.
-            thisTransform.position = Vector3.MoveTowards(thisTransform.position, destination, VehCon.speed * Time.deltaTime);
+            thisTransform.position = Vector3.MoveTowards(thisTransform.position, destination, speed * Time.deltaTime);
         }
     }
 
@@ -130,7 +130,7 @@ public class VehCon : JackMonoBehaviour {
         }
         
         RoadNodeComp fromRoad = roadNode;
-        RoadNodeComp toRoad = roadNode.directions[dirIndex].GetComponent<RoadNodeComp>();
+        RoadNodeComp toRoad = roadNode.directions[dirIndex];
 
         // Two waypoints: the exit point on this node, then the arrival point on the next.
         pathPositions = new LinkedList<Vector3>();
