@@ -245,8 +245,6 @@ public class Env : JackMonoBehaviour
 	/// </summary>
 	System.Collections.IEnumerator Fall()
 	{
-		BoxCollider box = thisTransform.GetComponent<BoxCollider>();
-
 		Quaternion origRot = thisTransform.rotation;
 		Quaternion minRot = origRot * Quaternion.Euler(NPD_ShakeAxis.x * amplitudeMin,
 		                                               NPD_ShakeAxis.y * amplitudeMin,

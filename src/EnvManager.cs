@@ -63,7 +63,7 @@ public class EnvManager : MonoBehaviour
 			}
 		}
 
-		Vector3 freeRandPos = new Vector3();
+		Vector3 freeRandPos;
 		if (freePoints.Count > 0)
 		{
 			int rand = Random.Range(0, freePoints.Count);

@@ -39,8 +39,7 @@ public class RoadInfo : MonoBehaviour
 		var r = new Ray();
 		foreach (var n in roadComps)
 		{
-			var orig = JackUtils.GetBoxEdge_inWorld(n.box, Vector3.zero);
-			r.origin = orig;
+			r.origin = JackUtils.GetBoxEdge_inWorld(n.box, Vector3.zero);
 			Debug.Log("Tracing " + n.name);
 			for (int j = 0; j < dirs.Length; j++)
 			{

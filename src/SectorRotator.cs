@@ -47,8 +47,7 @@ public class SectorRotator : JackMonoBehaviour {
 		// 0.25 fills 90°, so the shift is 45°.
 		angle -= (360f * image.fillAmount) / 2;
 		// Negated because a positive Z angle turns counterclockwise.
-		Quaternion to = Quaternion.AngleAxis(-angle, Vector3.forward);
-		return to;
+		return Quaternion.AngleAxis(-angle, Vector3.forward);
 	}
 
 	///<summary>

@@ -175,10 +175,9 @@ public class VehCon : JackMonoBehaviour {
             // After 5 s OnDestroy removes the car from all, freeing a spawn slot.
             Destroy(thisGameObject, 5);
 
-            var tr = thisTransform.position;
             // Flat direction away from the monster with y set to 1. Example: away (1,0,0) gives
             // velocity (20,20,0).
-            var impulse = (tr - other.transform.position);impulse.y = 0; impulse = impulse.normalized; impulse.y =1;
+            var impulse = thisTransform.position - other.transform.position;impulse.y = 0; impulse = impulse.normalized; impulse.y =1;
             rb.velocity = impulse * speed;
             // Angular velocity is in radians per second and is capped by the body's
             // maxAngularVelocity.
