@@ -335,7 +335,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 	}
 	
 	float waitDeathTimeoutBegin;
-	float waitDeathTimeoutDelay = timeBeforePlayerDisconnect;
+	float waitDeathTimeoutDelay = Config.autoRessTime;
 	float checkGameStLast;
 	float checkGameStDelay;
 	void Update()
@@ -467,7 +467,7 @@ public class CityMonstersMatchMaker : Photon.PunBehaviour
 	/// </summary>
 	IEnumerator WaitForDisconnect()
 	{
-		yield return new WaitForSeconds(5);
+		yield return new WaitForSeconds(timeBeforePlayerDisconnect);
 		Disconnect();
 	}
 

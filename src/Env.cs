@@ -278,7 +278,7 @@ public class Env : JackMonoBehaviour
 				}
 			}
 
-			thisTransform.position += new Vector3(0, amplitudeMin * Time.deltaTime, 0);
+			thisTransform.position += new Vector3(0, -fallSpd * Time.deltaTime, 0);
 
 			if (destPartInst != null)
 			{

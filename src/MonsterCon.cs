@@ -373,7 +373,7 @@ public class MonsterCon : Photon.MonoBehaviour
 			else if (monsCon != null)
 			{
 				kills++;
-				eatenSum += monsCon.eatenSum * 0.3f;
+				eatenSum += monsCon.eatenSum * Config.absorbOtherExp;
 				monsCon.Kill(monsCon.transform.position);
 				monsCon.photonView.RPC("Kill", PhotonTargets.Others, monsCon.transform.position);
 				return true;
@@ -397,7 +397,7 @@ public class MonsterCon : Photon.MonoBehaviour
 			if (monsCon != null && monsCon.currGrowLevel.lvlNum < currGrowLevel.lvlNum - 1 && !monsCon.anim.GetBool("Death"))
 			{
 				kills++;
-				eatenSum += monsCon.eatenSum * 0.3f;
+				eatenSum += monsCon.eatenSum * Config.absorbOtherExp;
 				monsCon.Kill(monsCon.transform.position);
 				monsCon.photonView.RPC("Kill", PhotonTargets.Others, monsCon.transform.position);
 				return true;
@@ -494,7 +494,7 @@ public class MonsterCon : Photon.MonoBehaviour
 			// отправляем на респаун бота
 			if (isControlledByAI)
 			{
-				botAI.waitExpiration = Time.time + 5f;
+				botAI.waitExpiration = Time.time + Config.autoRessTime;
 
 				botAI.waitEndDelegate 
 					= () => {

@@ -122,7 +122,7 @@ public class RecTable : JackMonoBehaviour {
             infos[i].num = i + 1;
 
             // Only first place gets a reward of 15. Every other entry keeps 0.
-            if(i+1 == 1) {
+            if(i == 0) {
                 infos[i].rew = 15;
             }
         }

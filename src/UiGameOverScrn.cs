@@ -45,7 +45,7 @@ public class UiGameOverScrn : MonoBehaviour
 
     public void OnClickExit() {
         // An ad plays on about 60% of exits. The exit happens either way.
-        if(Random.Range(0.0f,1f) <= 0.6f) {
+        if(Random.Range(0.0f,1f) <= Config.chanceFor5secVideoAfterGame) {
             AdverController.con.Show5SecVideo();
         }
 
@@ -56,7 +56,7 @@ public class UiGameOverScrn : MonoBehaviour
     /// A flat 10 is added on top of the reward already credited on show.
     /// </summary>
     public void OnRewardSucces() {
-        Monetization.money.value += 10;
+        Monetization.money.value += Config.videoReward;
 
         ExitToMenu();
     }
