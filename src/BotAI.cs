@@ -38,7 +38,7 @@ public class BotAI : JackMonoBehaviour
                 // sm_ is assigned before configuring, so passing the property below does not
                 // recurse.
                 sm_ = new StateMachine();
-                ConfigurateSateMachine(sm);
+                ConfigurateStateMachine(sm);
             }
             return sm_;
         }
@@ -49,7 +49,7 @@ public class BotAI : JackMonoBehaviour
     [System.NonSerialized]
     public StateMachine.OnEvent waitEndDelegate;
 
-    protected void ConfigurateSateMachine(StateMachine sm)
+    protected void ConfigurateStateMachine(StateMachine sm)
     {
         sm.isLoggingEnabled = true;
         sm.logName = "BotAI " + monCon.nickName;

@@ -195,18 +195,18 @@ public class MonsterCon : Photon.MonoBehaviour
 				if (botAI.agent.speed != currGrowLevel.moveSpeed)
 					botAI.agent.speed = currGrowLevel.moveSpeed;
 				
-				var ai = botAI.agent.velocity;
-				ai.y = 0f;
-				moveDir = ai.normalized * (ai.magnitude / currGrowLevel.moveSpeed);
+				var agentVel = botAI.agent.velocity;
+				agentVel.y = 0f;
+				moveDir = agentVel.normalized * (agentVel.magnitude / currGrowLevel.moveSpeed);
 			}
 			else // если это игрок и его надо контроллить
 			{
 				moveDir = FP_Input.MoveInputValue();
-				Vector3 a = moveDir;
+				Vector3 input = moveDir;
 				float newCos = Mathf.Cos(Mathf.PI/4f);
 				float newSin = Mathf.Sin(Mathf.PI/4f);
-				moveDir.x = a.x * newCos - a.z * newSin;
-				moveDir.z = a.x * newSin + a.z * newCos;
+				moveDir.x = input.x * newCos - input.z * newSin;
+				moveDir.z = input.x * newSin + input.z * newCos;
 			}
 
 			Vector3 _posit = posTransform.position;
@@ -420,25 +420,25 @@ public class MonsterCon : Photon.MonoBehaviour
 
 	public CharGrowLevel GetGrowLvlByEatenSum(float eatenSum)
 	{
-		CharGrowLevel gowLvlObj = null;
+		CharGrowLevel growLvlObj = null;
 		foreach (CharGrowLevel gl in growLevels)
 		{
 			if (gl.eatForGrowUp > eatenSum)
 			{
-				if (gowLvlObj == null)
+				if (growLvlObj == null)
 				{
-					gowLvlObj = gl;
+					growLvlObj = gl;
 				}
-				else if (gl.eatForGrowUp < gowLvlObj.eatForGrowUp)
+				else if (gl.eatForGrowUp < growLvlObj.eatForGrowUp)
 				{
-					gowLvlObj = gl;
+					growLvlObj = gl;
 				}
 			}
 		}
 
-		return gowLvlObj == null 
+		return growLvlObj == null 
 			? growLevels[growLevels.Length -1] 
-			: gowLvlObj;
+			: growLvlObj;
 	}
 
 	[ContextMenu("CheckSomething()")]

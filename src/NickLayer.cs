@@ -42,13 +42,13 @@ public class NickLayer : JackMonoBehaviour
 		{
 			if (m != null)
 			{
-				var wPos = gameCam.WorldToScreenPoint(m.nickPosition.position);
-				if (usedNicks < nicks.Count && IsPosOnScreen(wPos))
+				var screenPos = gameCam.WorldToScreenPoint(m.nickPosition.position);
+				if (usedNicks < nicks.Count && IsPosOnScreen(screenPos))
 				{
 					var nick = nicks[usedNicks++];
 					nick.nickName = m.nickName;
 					JackUtils.ControllActive(nick.thisGameObject, true);
-					nick.thisTransform.position = wPos;
+					nick.thisTransform.position = screenPos;
 				}
 			}
 		}
